@@ -11,16 +11,12 @@ public class GameDesign : MonoBehaviour
     public GameObject LevelCompletePanel;
     public GameObject LevelFailPanel;
 
-    /// <summary>
-    /// Sends the waiting marines to the stopped vehicle.
-    /// </summary>
+    /// <summary>Sends the waiting marines to the stopped vehicle.</summary>
     public void MarinesToVehicle()
     {
         ArmForceBehavior.isOnStop = true;
     }
-    /// <summary>
-    /// Unloads at the camp: every seated marine leaves the vehicle and the level is complete.
-    /// </summary>
+    /// <summary>Unloads at the camp and completes the level.</summary>
     public void MarinesToCamp()
     {
         for (int i = 0; i < MarinesToEnterAndExitTheVehicle.Length; i++)
