@@ -172,7 +172,7 @@ public class VehicleScript : MonoBehaviour
         {
             Explosive.transform.position = col.gameObject.transform.position;
             // Short delay lets the explosion effect move to the mine before it is shown.
-            Invoke("Explossion", 0.05f);
+            Invoke("Explosion", 0.05f);
 
             // Disabling the mine's collider prevents it from detonating twice.
             col.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -217,7 +217,7 @@ public class VehicleScript : MonoBehaviour
         }        
        IsArmyinCar =true;
     }
-    void Explossion()
+    void Explosion()
     {
         Explosive.SetActive(true);
         AudioExplode.Play();
