@@ -233,10 +233,10 @@ public class VehicleScript : MonoBehaviour
     void LevelFail()
     {       
         MissionFailAnim.SetActive(true);
-        Invoke("Levelfail2", 1.25f);
+        Invoke("ReportLevelFail", 1.25f);
 
     }
-    void Levelfail2()
+    void ReportLevelFail()
     {
         scripts.GetComponent<GameDesign>().LevelFail();
     }
