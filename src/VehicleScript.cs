@@ -74,16 +74,16 @@ public class VehicleScript : MonoBehaviour
           EnemyFire(Enemy);
         }
     }   
-    public void EnemyFire(GameObject col)
+    public void EnemyFire(GameObject enemy)
     {
 
-        Vector3 targetDir = (this.gameObject.transform.position-col.transform.position);
+        Vector3 targetDir = (this.gameObject.transform.position-enemy.transform.position);
         // Turns the enemy at most 5 radians per second toward the vehicle, with zero change in
         // vector length.
-        Vector3 newDir = Vector3.RotateTowards(col.transform.forward, targetDir, Time.deltaTime * 5, 0.0F);
-        Debug.DrawRay(col.transform.position, newDir, Color.red);
+        Vector3 newDir = Vector3.RotateTowards(enemy.transform.forward, targetDir, Time.deltaTime * 5, 0.0F);
+        Debug.DrawRay(enemy.transform.position, newDir, Color.red);
  
-        col.transform.rotation = Quaternion.LookRotation(newDir);
+        enemy.transform.rotation = Quaternion.LookRotation(newDir);
 
     }
 
